@@ -69,8 +69,8 @@ public class GameManager : MonoBehaviour {
 			AdManager.instance.RunActions( AdManager.PageType.InGame,GameData.GetSelectedLevel(),0);
 		}
 		hud.SetActive(false);
-        // The guide arrow starts on the first delivery target, indexed by deliveryCount (0 here).
-        mainPlayer.GetComponentInChildren<PlayerArrowLookAt>().target=levelManager.allDeliveryTargets[deliveryCount].transform;
+        // The guide arrow starts on the first pickup target, indexed by pickupCount (0 here).
+        mainPlayer.GetComponentInChildren<PlayerArrowLookAt>().target=levelManager.allPickupTargets[pickupCount].transform;
 	}
 
 	public void ShowMoreGames(){

@@ -17,8 +17,7 @@ public class LevelComplete : MonoBehaviour {
 		PlayerPrefs.SetString(GameData.level + (PlayerPrefs.GetInt (GameData.selectedLevel)+1), "unlocked");
 		PlayerPrefs.SetInt(GameData.totalMoney,PlayerPrefs.GetInt(GameData.totalMoney)+levelScore);
 		PlayerPrefs.SetInt (GameData.levelscore + PlayerPrefs.GetInt (GameData.selectedLevel), levelScore);
-		// Adds the whole coin balance, not just this level's pay, to the total score.
-		PlayerPrefs.SetInt (GameData.totalScore, PlayerPrefs.GetInt (GameData.totalScore) + PlayerPrefs.GetInt(GameData.totalMoney));
+		PlayerPrefs.SetInt (GameData.totalScore, PlayerPrefs.GetInt (GameData.totalScore) + levelScore);
         lvlScoreTxt.text = levelScore.ToString();
 		totalScoreTxt.text=PlayerPrefs.GetInt(GameData.totalScore).ToString();
 		coinsTxt.text=PlayerPrefs.GetInt(GameData.totalMoney).ToString();

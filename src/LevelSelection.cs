@@ -40,7 +40,7 @@ public class LevelSelection : MonoBehaviour {
 
     void CheckIndx()
     {
-        
+        levelSelectionObj.transform.localPosition=new Vector3(-indx*distance,levelSelectionObj.transform.localPosition.y,levelSelectionObj.transform.localPosition.z);
 	}
 
 	void Update () {

@@ -15,19 +15,21 @@ public class PopUpTweens : MonoBehaviour {
 	public float buttonDelayTime;
 	public GameObject[] tweenButtonObjects;
 	private float delayOnStart;
+	private float popUpDelayOnStart;
 	void Awake(){
-		// The starting button delay is saved so each enable restarts staggering from it.
+		// The starting delays are saved so each enable restarts staggering from them.
 		delayOnStart=buttonDelayTime;
+		popUpDelayOnStart=popUpDelayTime;
 	}
 	void OnEnable(){
 	UiTween();
 	buttonDelayTime=delayOnStart;
+	popUpDelayTime=popUpDelayOnStart;
 	}
 void UiTween(){
 	if (tweenPopUpObjects.Length > 0) {
 		for (int i = 0; i < tweenPopUpObjects.Length; i++) {
-			// Each object starts 0.1 s after the previous one; the popup delay is never reset, so
-			// it grows on every enable.
+			// Each object starts 0.1 s after the previous one.
 			popUpDelayTime+=0.1f;
 			iTween.ScaleFrom(tweenPopUpObjects[i], iTween.Hash("x",2,"y",2,"time", popUpScaleTime,"delay",popUpDelayTime,"easetype",iTween.EaseType.easeOutElastic));
 		}
