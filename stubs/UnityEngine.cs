@@ -65,7 +65,7 @@ namespace UnityEngine {
 					Each("FixedUpdate");
 				}
 				Each("Update");
-				time+=Time.deltaTime;
+				time+=0.02*Time.timeScale;
 				for(var due=Due();due.b!=null;due=Due()){
 					invokes.Remove(due);
 					if(due.rate>0){
