@@ -54,16 +54,19 @@ public static class Program {
 		Engine.Frames(1);
 	}
 
+	static string Place(string label,Vector3 value,Vector3 usual){
+		return value==usual?"":string.Format(CultureInfo.InvariantCulture,label+" {0:0.#},{1:0.#},{2:0.#}",value.x,value.y,value.z);
+	}
+
 	/// <summary>
-	/// The active objects under parent, with each Text's text and each Image's fill.
+	/// The active objects under parent, where they stand, each Text's text and each Image's fill.
 	/// </summary>
 	static void Show(Transform parent,string indent){
 		foreach(var o in Engine.Objects.Where(o=>o.activeSelf&&o.transform.parent==parent).ToList()){
 			string line=indent+o.name;
-			var at=o.transform.localPosition;
-			if(at!=default(Vector3)){
-				line+=string.Format(CultureInfo.InvariantCulture," at {0:0.#},{1:0.#},{2:0.#}",at.x,at.y,at.z);
-			}
+			line+=Place(" at",o.transform.localPosition,default(Vector3));
+			line+=Place(" turned",o.transform.eulerAngles,default(Vector3));
+			line+=Place(" scaled",o.transform.localScale,new Vector3(1,1,1));
 			if(o.GetComponent<Text>() is Text text){
 				line+=" \""+text.text+"\""+(text.enabled?"":" (off)");
 			}

@@ -202,6 +202,7 @@ public class GameTests {
 		Assert.True(Shown("BeforeContinue")&&!Shown("ContinuePanel"));
 		Do("hit","wait 2");
 		Assert.True(Shown("ContinuePanel")&&!Shown("HUD"));
+		Assert.Equal("0:00",Hud.timer.text);
 		Do("GameManager ContinueGame","wait 1");
 		Assert.Equal(3,GameManager._instance.playerHealth);
 		Assert.All(Hud.healthBars,bar=>Assert.True(bar.enabled));
