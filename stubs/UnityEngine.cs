@@ -210,14 +210,6 @@ namespace UnityEngine {
 		public GameObject gameObject;
 		public Transform transform => gameObject.transform;
 
-		public T GetComponent<T>() where T : class{
-			return gameObject.GetComponent<T>();
-		}
-
-		public T GetComponentInChildren<T>() where T : class{
-			return gameObject.GetComponentInChildren<T>();
-		}
-
 		internal bool Call(string method,object value=null){
 			var m=GetType().GetMethod(method,BindingFlags.Instance|BindingFlags.Public|BindingFlags.NonPublic);
 			m?.Invoke(this,BindingFlags.DoNotWrapExceptions,null,m.GetParameters().Length>0?new[]{value}:null,null);
