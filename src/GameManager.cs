@@ -213,7 +213,6 @@ public class GameManager : MonoBehaviour {
 	/// stay within allPickupTargets.
 	/// </summary>
 	void CheckNextTarget(){
-		ShowTutorialPickup();
 		if (GameData.GetSelectedLevel () == 2) {
 			ShowTutorialPickup();
 		}

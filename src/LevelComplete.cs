@@ -22,8 +22,8 @@ public class LevelComplete : MonoBehaviour {
 		totalScoreTxt.text=PlayerPrefs.GetInt(GameData.totalScore).ToString();
 		coinsTxt.text=PlayerPrefs.GetInt(GameData.totalMoney).ToString();
         deliveriesTxt.text = LevelManager._instance.levelTarget.ToString();
-        // Records the level just completed as the unlocked-level count read by level selection.
-        PlayerPrefs.SetInt(GameData.totalUnlockedLevels, GameData.GetSelectedLevel());
+        // Records the furthest level completed as the unlocked-level count read by level selection.
+        PlayerPrefs.SetInt(GameData.totalUnlockedLevels, Mathf.Max(PlayerPrefs.GetInt(GameData.totalUnlockedLevels), GameData.GetSelectedLevel()));
 	}
 
 	void OnEnable(){

@@ -383,6 +383,10 @@ namespace UnityEngine {
 		public static float Round(float f){
 			return (float)Math.Round(f);
 		}
+
+		public static int Max(int a,int b){
+			return Math.Max(a,b);
+		}
 	}
 
 	public static class Time {

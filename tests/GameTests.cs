@@ -184,6 +184,9 @@ public class GameTests {
 		Assert.Equal(new[]{"LevelSelection"},Pages());
 		Assert.False(Get<LoadCurrentLevel>("Level3").lockImg.activeSelf);
 		Assert.Equal(-864,LevelSelection._instance.levelSelectionObj.transform.localPosition.x);
+		Play(1,1);
+		Do("GameManager CallLevelComplete","wait 0.1");
+		Assert.Equal(2,PlayerPrefs.GetInt(GameData.totalUnlockedLevels));
 	}
 
 	[Fact]
