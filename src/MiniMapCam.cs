@@ -12,9 +12,9 @@ public class MiniMapCam : MonoBehaviour {
 
 	void SetTarget(){
 		if (target == null) {
-			target=GameObject.FindGameObjectWithTag("PlayerArrow").gameObject;
+			target=GameObject.FindGameObjectWithTag("PlayerArrow");
 		} else
-						target = GameObject.FindGameObjectWithTag ("PlayerArrow").gameObject;
+						target = GameObject.FindGameObjectWithTag ("PlayerArrow");
 	}
 
 	void Update () {

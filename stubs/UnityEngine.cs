@@ -135,7 +135,6 @@ namespace UnityEngine {
 			Engine.Objects.Add(this);
 		}
 
-		public GameObject gameObject => this;
 		public bool activeInHierarchy => activeSelf&&(transform.parent==null||transform.parent.gameObject.activeInHierarchy);
 
 		public void SetActive(bool value){
